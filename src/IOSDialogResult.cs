@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// YES is 0, so an unset field reads as YES.
+/// </summary>
+public enum IOSDialogResult{
+	YES,
+	NO,
+	RATED,
+	REMIND,
+	DECLINED
+}

@@ -243,12 +243,12 @@ public class botcontroller : MonoBehaviour
         }
     }
     /// <summary>
-    /// Returns a random element other than CurrWP. Ch needs at least one element that is not
-    /// CurrWP, or the loop never ends.
+    /// Returns a random element other than the current one, CurrWPT for TrWP and CurrWP otherwise.
+    /// Ch needs at least one element that is not the current one, or the loop never ends.
     /// </summary>
     Transform changer(Transform[] Ch)
     {
-        Transform Chtemp = CurrWP;
+        Transform Chtemp = Ch == TrWP ? CurrWPT : CurrWP;
         Transform Cht= Ch[Random.Range(0, Ch.Length)].GetComponent<Transform>();
         while (Chtemp == Cht)
         {

@@ -64,7 +64,6 @@ namespace UnityEngine
         /// <summary>Copies the object, its components and its children into the scene.</summary>
         public static GameObject Instantiate(GameObject original) => original.Clone(original.name + "(Clone)");
         public static T FindObjectOfType<T>() where T : Component => Engine.Components().OfType<T>().FirstOrDefault();
-        internal Component Copy() => (Component)MemberwiseClone();
     }
 
     public class GameObject : Object
@@ -108,6 +107,7 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
+        internal Component Copy() => (Component)MemberwiseClone();
         /// <summary>This object's first, then its descendants', depth first.</summary>
         public T[] GetComponentsInChildren<T>() where T : Component => transform.Tree().SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
     }
@@ -193,8 +193,10 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
-            foreach (var b in Components().OfType<MonoBehaviour>()) if (awoken.Add(b)) Call(b, "Awake");
-            foreach (var b in Components().OfType<MonoBehaviour>()) if (started.Add(b)) Call(b, "Start");
+            // One list for both, so a behaviour made in Awake gets its own Awake before its Start next frame.
+            var behaviours = Components().OfType<MonoBehaviour>().ToList();
+            foreach (var b in behaviours) if (awoken.Add(b)) Call(b, "Awake");
+            foreach (var b in behaviours) if (started.Add(b)) Call(b, "Start");
             var colliders = Components().OfType<Collider>().ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
@@ -210,13 +212,14 @@ namespace UnityEngine
             touching = now;
             foreach (var b in Components().OfType<MonoBehaviour>().Where(started.Contains)) Call(b, "Update");
             if (Time.timeScale <= 0) return;
-            foreach (var agent in Components().OfType<NavMeshAgent>().Where(a => !a.stopped))
+            var moving = Components();
+            foreach (var agent in moving.OfType<NavMeshAgent>().Where(a => !a.stopped))
             {
                 var way = agent.destination - agent.transform.position;
                 float step = agent.speed / 60;
                 agent.transform.position = way.magnitude <= step ? agent.destination : agent.transform.position + way * (step / way.magnitude);
             }
-            foreach (var body in Components().OfType<Rigidbody>().Where(r => !r.isKinematic)) body.transform.position += body.velocity * (1 / 60f);
+            foreach (var body in moving.OfType<Rigidbody>().Where(r => !r.isKinematic)) body.transform.position += body.velocity * (1 / 60f);
         }
 
         static void Call(MonoBehaviour behaviour, string method, params object[] args) =>

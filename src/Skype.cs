@@ -37,8 +37,9 @@ public class botcontroller : MonoBehaviour
         Wpchoose();
         CurrWP = WP[Random.Range(0,WP.Length)];
         // Cached because WpTchoose untags all of these and retags only one group, so it works from
-        // this array rather than a tag search.
-        TrWPcnst = GameObject.FindGameObjectsWithTag("trans");
+        // this array rather than a tag search. Kept when replay() reruns Start, as the tags then
+        // mark one group only.
+        if (TrWPcnst == null || TrWPcnst.Length == 0) TrWPcnst = GameObject.FindGameObjectsWithTag("trans");
     }
 
     // Update is called once per frame

@@ -122,6 +122,12 @@ public class GameTests
         for (int i = 0; i < 600 && bc.translate; i++) Engine.Frame();
         Assert.False(bc.translate);
         Assert.Equal(far, bc.WP);
+        // A replay keeps every trans group, so a later transfer can still take a group it untagged.
+        bc.replay();
+        bc.transform.position = new Vector3(193, 0, 1);
+        bc.countWp = 1;
+        Run(1);
+        Assert.Same(other[0], bc.CurrWPT);
     }
 
     [Fact]

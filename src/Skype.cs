@@ -438,6 +438,7 @@ public class botcontroller : MonoBehaviour
         agent.Stop();
         countWp = 0;
         translate = false;
+        transcount = 0;
         spot = false;
         Activebot.bear = false;
         Activebot.knight = false;

@@ -180,6 +180,7 @@ public class GameTests
         Run(1);
         bc.translate = true;
         bc.countWp = 3;
+        bc.transcount = 1;
         bc.choose = true;
         Activebot.knight = Activebot.ghost = Activebot.bear = Activebot.corpse = true;
         bbool.knight = bbool.ghost = bbool.bear = bbool.corpse = true;
@@ -188,6 +189,8 @@ public class GameTests
         Assert.False(bc.translate || bc.choose || Activebot.knight || Activebot.ghost || Activebot.bear || Activebot.corpse);
         Assert.False(bbool.knight || bbool.ghost || bbool.bear || bbool.corpse);
         Assert.Equal(0, bc.countWp);
+        // A replay between the two trans touches must not end the next transfer at its first touch.
+        Assert.Equal(0, bc.transcount);
         Assert.Equal(far, bc.WP);
         Assert.Equal("enemy", bc.name);
     }

@@ -249,13 +249,13 @@ public class botcontroller : MonoBehaviour
     /// </summary>
     Transform changer(Transform[] Ch)
     {
-        Transform Chtemp = Ch == TrWP ? CurrWPT : CurrWP;
-        Transform Cht= Ch[Random.Range(0, Ch.Length)].GetComponent<Transform>();
-        while (Chtemp == Cht)
+        Transform current = Ch == TrWP ? CurrWPT : CurrWP;
+        Transform pick = Ch[Random.Range(0, Ch.Length)];
+        while (current == pick)
         {
-            Cht = Ch[Random.Range(0, Ch.Length)].GetComponent<Transform>();
+            pick = Ch[Random.Range(0, Ch.Length)];
         }
-        return Cht;
+        return pick;
     }
     /// <summary>
     /// Nearest object within squared distance 10000 (100 units). If none is that close, a random
@@ -306,10 +306,10 @@ public class botcontroller : MonoBehaviour
     void Wpchoose()
     {
         GameObject[] wp = GameObject.FindGameObjectsWithTag("WP");
-        GameObject bot = closedbot(wp);
+        GameObject nearest = closedbot(wp);
         // The parent itself comes first in this list, so index 0 is skipped. A parent with 4
         // children gives 5 entries and a WP of 4.
-        Transform[] wpC = bot.transform.parent.GetComponentsInChildren<Transform>();
+        Transform[] wpC = nearest.transform.parent.GetComponentsInChildren<Transform>();
         WP = new Transform[wpC.Length - 1];
         for (int i = 0; i < wpC.Length-1; i++)
         {
@@ -322,14 +322,13 @@ public class botcontroller : MonoBehaviour
     /// </summary>
     void WpTchoose()
     {
-        GameObject[] wp = TrWPcnst;
-        for (int i = 0; i< wp.Length; i ++)
+        for (int i = 0; i< TrWPcnst.Length; i ++)
         {
-            wp[i].tag = "Untagged";
+            TrWPcnst[i].tag = "Untagged";
         }
-        GameObject bot = closedinrad(wp);
+        GameObject near = closedinrad(TrWPcnst);
         
-        Transform[] wpC = bot.transform.parent.GetComponentsInChildren<Transform>();
+        Transform[] wpC = near.transform.parent.GetComponentsInChildren<Transform>();
         TrWP = new Transform[wpC.Length - 1];
         for (int i = 0; i < wpC.Length - 1; i++)
         {
